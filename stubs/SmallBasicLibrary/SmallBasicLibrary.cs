@@ -99,14 +99,20 @@ namespace Microsoft.SmallBasic.Library
             return string.Equals(value.ToString(), "true", StringComparison.OrdinalIgnoreCase);
         }
 
+        // Whether a "key=value" pair of an array holds the index, ignoring case.
+        private static bool HasKey(string pair, Primitive index)
+        {
+            int equals = pair.IndexOf('=');
+            return equals > 0 && string.Equals(pair.Substring(0, equals), index.ToString(), StringComparison.OrdinalIgnoreCase);
+        }
+
         public static Primitive GetArrayValue(Primitive array, Primitive index)
         {
             foreach (string pair in array.ToString().Split(';'))
             {
-                int equals = pair.IndexOf('=');
-                if (equals > 0 && string.Equals(pair.Substring(0, equals), index.ToString(), StringComparison.OrdinalIgnoreCase))
+                if (HasKey(pair, index))
                 {
-                    return pair.Substring(equals + 1);
+                    return pair.Substring(pair.IndexOf('=') + 1);
                 }
             }
             return "";
@@ -118,8 +124,7 @@ namespace Microsoft.SmallBasic.Library
             StringBuilder result = new StringBuilder();
             foreach (string pair in array.ToString().Split(';'))
             {
-                int equals = pair.IndexOf('=');
-                if (equals > 0 && !string.Equals(pair.Substring(0, equals), index.ToString(), StringComparison.OrdinalIgnoreCase))
+                if (pair.IndexOf('=') > 0 && !HasKey(pair, index))
                 {
                     result.Append(pair).Append(';');
                 }
