@@ -67,8 +67,8 @@ internal sealed class _SmallBasicProgram
             else {
                 GraphicsWindow.Hide();
                 GraphicsWindow.ShowMessage("Unable To Read Project Settings. Running File Fixer", "Error");
-                lines = Primitive.SetArrayValue("true", lines, 0);
-                File.WriteContents((path + "\\data\\settings.data"), lines);
+                lines = Primitive.SetArrayValue("false", lines, 0);
+                File.WriteContents((((path + "\\repos\\") + name) + "\\data\\settings.data"), lines);
                 GraphicsWindow.ShowMessage("Successfully Fixed File. Now Exitting Program", "FileFixer");
                 Program.End();
             }
@@ -123,6 +123,11 @@ internal sealed class _SmallBasicProgram
             TextWindow.Clear();
             TextWindow.Write("Please Name Your Game...");
             name = TextWindow.Read();
+            if (Primitive.ConvertToBoolean(name == (Primitive)"") || Primitive.ConvertToBoolean(File.GetDirectories(((path + "\\repos\\") + name)) != (Primitive)"FAILED")) {
+                TextWindow.Hide();
+                GraphicsWindow.ShowMessage("Please Give Your Game A New Name", "Builder");
+                return;
+            }
             File.DeleteDirectory((((path + "\\repos\\") + name)));
             File.CreateDirectory((((path + "\\repos\\") + name)));
             File.CopyFile((path + "\\client\\version"), (path + "\\Output"));
@@ -170,8 +175,8 @@ internal sealed class _SmallBasicProgram
                 else {
                     GraphicsWindow.Hide();
                     GraphicsWindow.ShowMessage("Unable To Read Project Settings. Running File Fixer", "Error");
-                    lines = Primitive.SetArrayValue("true", lines, 0);
-                    File.WriteContents((path + "\\data\\settings.data"), lines);
+                    lines = Primitive.SetArrayValue("false", lines, 0);
+                    File.WriteContents((((path + "\\repos\\") + name) + "\\data\\settings.data"), lines);
                     GraphicsWindow.ShowMessage("Successfully Fixed File. Now Exitting Program", "FileFixer");
                     Program.End();
                 }
