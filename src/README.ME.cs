@@ -4,8 +4,6 @@ using Microsoft.SmallBasic.Library.Internal;
 
  
 // This file contains the _SmallBasicProgram class, which is a translation of the original Small Basic source code
-#pragma warning disable 109
-#line 1
 internal sealed class _SmallBasicProgram
 {
     #region Variable Fields
@@ -186,5 +184,4 @@ internal sealed class _SmallBasicProgram
             GraphicsWindow.ShowMessage("Unable To Complete Function", "Error");
         }
     }
-    #pragma warning restore 109
 }
