@@ -45,18 +45,18 @@ internal sealed class _SmallBasicProgram
         TextWindow.Write("What File Would You Like To Open...");
         name = TextWindow.Read();
         TextWindow.Hide();
-        if (Primitive.ConvertToBoolean(name == (Primitive)"")) {
+        if (Primitive.ConvertToBoolean(name == "")) {
             noopen();
         }
         else {
             lines = File.ReadLine((((path + "\\repos\\") + name) + "\\data\\settings.data"), 1);
             GraphicsWindow.Title = ("PGL Setting Version 1 |" + " Editting " + name);
-            if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == (Primitive)"true")) {
+            if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == "true")) {
                 GraphicsWindow.Hide();
                 GraphicsWindow.ShowMessage("You Don't Have Permission To Use This Program. You Can Still Use The File Fixer Instead.", "Permission Low Level");
                 simplemenu();
             }
-            else if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == (Primitive)"false")) {
+            else if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == "false")) {
                 if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(versionsupported, 0) > version)) {
                     GraphicsWindow.ShowMessage(((((("You Are Using Version " + version) + " Of The Settings Manager. The Current Reccommended Is ") + updatedversion) + ". Please Update The Settings Manager")), "Outdated Client Warrning");
                 }
@@ -121,7 +121,7 @@ internal sealed class _SmallBasicProgram
             TextWindow.Clear();
             TextWindow.Write("Please Name Your Game...");
             name = TextWindow.Read();
-            if (Primitive.ConvertToBoolean(name == (Primitive)"") || Primitive.ConvertToBoolean(File.GetDirectories(((path + "\\repos\\") + name)) != (Primitive)"FAILED")) {
+            if (Primitive.ConvertToBoolean(name == "") || Primitive.ConvertToBoolean(File.GetDirectories(((path + "\\repos\\") + name)) != "FAILED")) {
                 TextWindow.Hide();
                 GraphicsWindow.ShowMessage("Please Give Your Game A New Name", "Builder");
                 return;
@@ -153,18 +153,18 @@ internal sealed class _SmallBasicProgram
             TextWindow.Write("Please Name Your Game...");
             name = TextWindow.Read();
             TextWindow.Hide();
-            if (Primitive.ConvertToBoolean(name == (Primitive)"")) {
+            if (Primitive.ConvertToBoolean(name == "")) {
                 noopen();
             }
             else {
                 lines = File.ReadLine((((path + "\\repos\\") + name) + "\\data\\settings.data"), 1);
                 GraphicsWindow.Title = ("PGL Setting Version 1 |" + " Editting " + name);
-                if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == (Primitive)"true")) {
+                if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == "true")) {
                     GraphicsWindow.Hide();
                     GraphicsWindow.ShowMessage("You Don't Have Permission To Use This Program. You Can Still Use The File Fixer Instead.", "Permission Low Level");
                     simplemenu();
                 }
-                else if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == (Primitive)"false")) {
+                else if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(lines, 0) == "false")) {
                     if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(versionsupported, 0) > version)) {
                         GraphicsWindow.ShowMessage(((((("You Are Using Version " + version) + " Of The Settings Manager. The Current Reccommended Is ") + updatedversion) + ". Please Update The Settings Manager")), "Outdated Client Warrning");
                     }
